@@ -1,7 +1,7 @@
-using MilaLio.Controls;
-using MilaLio.DBService;
-using MilaLio.Forms;
-using MilaLio.Stdlib;
+using SysKobo.Controls;
+using SysKobo.DBService;
+using SysKobo.Forms;
+using SysKobo.Stdlib;
 using System;
 using System.Collections;
 using System.ComponentModel;
