@@ -19,6 +19,8 @@ namespace MedicalUse.Tests
         {
             Tool.InitializeSysKobo();
             dbsvex.InitMainDBMS(null, true, "", "");
+            // メイン画面はメニューのとき MainTabApp を読み込み済みのアセンブリから探す
+            typeof(MainTabApp).Assembly.GetTypes();
         }
 
         public static void Init()
