@@ -35,7 +35,7 @@ namespace MedicalUse.Tests
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Visible && !done.Contains(f) && act(f)) done.Add(f);
+                    if (f.TopLevel && f.Visible && !done.Contains(f) && act(f)) done.Add(f);
             };
             timer.Start();
             return timer;
