@@ -22,7 +22,7 @@ namespace SecondaryUse
         {
             Text = "ログイン";
             ClientSize = new Size(290, 130);
-            var buttonOK = new Button { Name = "buttonOK", Text = "ログイン", Location = new Point(180, 85), Width = 80 };
+            var buttonOK = new Button { Name = "buttonOK", Text = "ログイン", Location = new Point(180, 80), Size = new Size(80, 30) };
             buttonOK.Click += buttonOK_Click;
             Controls.AddRange(new Control[] {
                 new Label { Text = "利用者ID", Location = new Point(20, 23), AutoSize = true }, textUser,

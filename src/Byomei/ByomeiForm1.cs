@@ -17,7 +17,7 @@ namespace MedicalUse.Byomei
         public ByomeiForm1()
         {
             textBox1 = new TextBox { Name = "textBox1", Location = new Point(60, 12), Width = 300 };
-            button1 = new Button { Name = "button1", Text = "検索", Location = new Point(370, 10), Width = 75 };
+            button1 = new Button { Name = "button1", Text = "検索", Location = new Point(370, 8), Size = new Size(75, 30) };
             textBox2 = new TextBox { Name = "textBox2", Location = new Point(12, 45), Size = new Size(433, 150), Multiline = true, ReadOnly = true };
             button1.Click += new EventHandler(button1_Click);
             Controls.AddRange(new Control[] { new Label { Text = "病名", Location = new Point(12, 15), AutoSize = true }, textBox1, button1, textBox2 });
