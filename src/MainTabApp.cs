@@ -155,6 +155,7 @@ namespace MedicalUse
                 dbs.CreateTable(strSQL);
                 if ( dbsvex.IsServiceError(dbs) )
                 {
+                    errinfo.MsgShow(sender, dbs);
                     return false;
                 }
 
@@ -176,6 +177,7 @@ namespace MedicalUse
                 dbs.CreateTable(strSQL);
                 if ( dbsvex.IsServiceError(dbs) )
                 {
+                    errinfo.MsgShow(sender, dbs);
                     return false;
                 }
 
@@ -200,6 +202,7 @@ namespace MedicalUse
                     dbs.CreateTable(strSQL);
                     if ( dbsvex.IsServiceError(dbs) )
                     {
+                        errinfo.MsgShow(sender, dbs);
                         return false;
                     }
                 }
@@ -219,6 +222,7 @@ namespace MedicalUse
                 dbs.CreateTable(strSQL);
                 if ( dbsvex.IsServiceError(dbs) )
                 {
+                    errinfo.MsgShow(sender, dbs);
                     return false;
                 }
             }
@@ -356,6 +360,7 @@ namespace MedicalUse
                 dbs.CreateTable(strSQL);
                 if ( dbsvex.IsServiceError(dbs) )
                 {
+                    errinfo.MsgShow(sender, dbs);
                     return false;
                 }
 
@@ -377,6 +382,7 @@ namespace MedicalUse
                     dbs.CreateTable(strSQL);
                     if ( dbsvex.IsServiceError(dbs) )
                     {
+                        errinfo.MsgShow(sender, dbs);
                         return false;
                     }
                 }
@@ -396,6 +402,7 @@ namespace MedicalUse
                 dbs.CreateTable(strSQL);
                 if ( dbsvex.IsServiceError(dbs) )
                 {
+                    errinfo.MsgShow(sender, dbs);
                     return false;
                 }
             }

@@ -21,6 +21,7 @@ namespace MedicalUse.Tests
         const string Cols = " (データ識別番号, 退院年月日, 入院年月日, 病院点数マスタコード, レセプト電算コード, 行為回数, 実施年月日, 病棟コード) ";
 
         readonly SecondaryUse.MainForm main;
+        int messages;
 
         public HituyoudoTests()
         {
@@ -73,6 +74,7 @@ namespace MedicalUse.Tests
             {
                 if (f.GetType().Name == "MessageBoxForm")
                 {
+                    messages++;
                     done = true;
                     f.Close();
                     return true;
@@ -122,6 +124,18 @@ namespace MedicalUse.Tests
         {
             Expand("EFN_2204", "EFN_2203");
             Assert.Equal(new[] { "P1 20220401", "P1 20220402", "P1 20220403", "P4 20220331", "P4 20220401", "P4 20220402" }, Rows("EFT_2204"));
+        }
+
+        [Fact]
+        public void AFailedInsertIsShown()
+        {
+            // 医師コードが空の行は、NOT NULL の列を INSERT から外すので失敗する
+            Ui.Exec("local_dpc",
+                "create table EFN_2205 (" + string.Join(", ", Ef.Select(c => c + (c == "医師コード" ? " text not null" : " text"))) + ")",
+                "insert into EFN_2205 (データ識別番号, 退院年月日, 入院年月日, レセプト電算コード, 実施年月日, 医師コード) values ('P9', '00000000', '20220501', '190100010', '20220501', '')");
+            Expand("EFN_2205");
+            Assert.Equal(2, messages);
+            Assert.Empty(Rows("EFT_2205"));
         }
     }
 }

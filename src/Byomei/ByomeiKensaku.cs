@@ -32,7 +32,9 @@ namespace MedicalUse.Byomei
         /// </summary>
         public ByomeiInfo GetByomei(object sender, string strByomei1, string strByomei2)
         {
-            bi.Doubt = false;
+            bi = new ByomeiInfo();
+            list1.Clear();
+            list2.Clear();
             if (FindIndex(sender, strByomei1)) return bi;
 
             // bAll puts heads and tails together in table 0, in the order ByomeiOrderBy sets.
@@ -99,11 +101,12 @@ namespace MedicalUse.Byomei
                     if (bAll)
                     {
                         sql[0] = " select * from index i ";
-                        // Change class '1' is filtered in the join condition. Such index rows
-                        // still come back here, with null modifier columns.
+                        // Change class '1' is filtered in the join condition, and index rows left
+                        // without a live modifier are dropped.
                         sql[0] += " left join mdfy m on   m.修飾語交換用コード = i.対応用語コード and m.変更区分 != '1' ";
                         sql[0] += " where i.病名修飾語区分 = '2' ";
                         sql[0] += " and   i.かな漢字区分 = '1' ";
+                        sql[0] += " and   m.修飾語交換用コード is not null ";
                         sql[0] += ByomeiOrderBy();
                     }
                     else
@@ -133,6 +136,7 @@ namespace MedicalUse.Byomei
                         sql[0] += " left join [mdfy] m on   m.修飾語交換用コード = i.対応用語コード and m.変更区分 != '1' ";
                         sql[0] += " where i.病名修飾語区分 = '2' ";
                         sql[0] += " and   i.かな漢字区分 = '1' ";
+                        sql[0] += " and   m.修飾語交換用コード is not null ";
                         sql[0] += ByomeiOrderBy();
                     }
                     else
@@ -182,13 +186,13 @@ namespace MedicalUse.Byomei
                 str = dr["索引用語"].ToString();
                 ichi = (int)Tool.atoi(dr["接続位置区分"].ToString());
 
-                n = searchByomei.IndexOf(str);
+                n = searchByomei.StartsWith(str) ? 0 : searchByomei.LastIndexOf(str);
                 if (n < 0) continue;
                 // A hit in the middle of the name is not treated as a modifier.
                 if (n + str.Length != searchByomei.Length && n != 0) continue;
 
                 Console.WriteLine("Keys : {0} {1} {2} ", ichi, str, searchByomei);
-                haedTail = searchByomei.Replace(str, string.Empty);
+                haedTail = searchByomei.Remove(n, str.Length);
                 if (searchByomei == haedTail) continue;
 
                 // Position class 1 marks the diagnosis as doubtful.
@@ -305,6 +309,7 @@ namespace MedicalUse.Byomei
         /// </summary>
         private bool FindIndex(object sender, string strByomei)
         {
+            if (!Tool.IsNoEmpty(strByomei)) return false;
             DataSet ds = GetMainData(sender, strByomei);
             if (ds == null || ds.Tables[0].Rows.Count < 1) return false;
 

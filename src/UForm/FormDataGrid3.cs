@@ -67,9 +67,7 @@ namespace MedicalUse.UForm
             // or the query fails.
             strSQL[n] = sql;
             wSrv = new SysKobo.DBService.webservice(this, dbds, elds);
-            // A failure to create the service returns without a message; only a failed query is
-            // shown to the user.
-            if (dbsvex.IsServiceError(wSrv)) { return; }
+            if (dbsvex.IsServiceError(wSrv)) { errinfo.MsgShow(this, wSrv); return; }
 
             DataSet dss = wSrv.fill1(sql);
             if (dbsvex.IsServiceError(wSrv)) { errinfo.MsgShow(this, wSrv); return; }

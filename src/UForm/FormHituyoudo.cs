@@ -291,7 +291,10 @@ namespace MedicalUse.UForm
 							array[23] = dateTime.AddDays(k + num3).ToString(arg);
 							arrayList.Add(array.Clone());
 						}
-						InsertData1(websqlcmd, strTableName, arrayList);
+						if (!InsertData1(websqlcmd, strTableName, arrayList))
+						{
+							return;
+						}
 					}
 				}
 			}
@@ -424,7 +427,10 @@ namespace MedicalUse.UForm
 							array[23] = dateTime.AddDays(l + num2).ToString(arg);
 							arrayList.Add(array.Clone());
 						}
-						InsertData1(websqlcmd, strTableName, arrayList);
+						if (!InsertData1(websqlcmd, strTableName, arrayList))
+						{
+							return;
+						}
 					}
 				}
 			}
@@ -490,7 +496,10 @@ namespace MedicalUse.UForm
 				num++;
 			}
 			wSrv.ExecuteNonQuery(sql);
-			dbsvex.IsServiceError(wSrv);
+			if (dbsvex.IsServiceError(wSrv))
+			{
+				errinfo.MsgShow(this, wSrv);
+			}
 			// The list is reset to just its header so the caller can reuse it for the next source
 			// row.
 			arrCsvData.Clear();
