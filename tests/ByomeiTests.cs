@@ -46,11 +46,11 @@ namespace MedicalUse.Tests
         public void GetByomeiSplitsHeadBaseAndTail()
         {
             ByomeiInfo bi = new ByomeiKensaku().GetByomei(null, "急性胃炎の疑い", "");
-            Assert.Equal(("5359009", "K297", "2056", "8002", "急性胃炎の疑い", true), (bi.cd, bi.icd, bi.haed1, bi.tail1, bi.name1, bi.Doubt));
-            Assert.Null(bi.haed2);
+            Assert.Equal(("5359009", "K297", "2056", "8002", "急性胃炎の疑い", true), (bi.cd, bi.icd, bi.head1, bi.tail1, bi.name1, bi.Doubt));
+            Assert.Null(bi.head2);
 
             bi = new ByomeiKensaku().GetByomei(null, "急性胃炎", "");
-            Assert.Equal(("5359009", "2056", null, false), (bi.cd, bi.haed1, bi.tail1, bi.Doubt));
+            Assert.Equal(("5359009", "2056", null, false), (bi.cd, bi.head1, bi.tail1, bi.Doubt));
 
             bi = new ByomeiKensaku().GetByomei(null, "急性腸炎", "");
             Assert.Null(bi.cd);
@@ -63,11 +63,11 @@ namespace MedicalUse.Tests
             var kensaku = new ByomeiKensaku();
             // 基本病名の中にも「急性」がある
             ByomeiInfo bi = kensaku.GetByomei(null, "急性亜急性甲状腺炎の疑い", "");
-            Assert.Equal(("2451001", "2056", "8002", "急性亜急性甲状腺炎の疑い"), (bi.cd, bi.haed1, bi.tail1, bi.name1));
+            Assert.Equal(("2451001", "2056", "8002", "急性亜急性甲状腺炎の疑い"), (bi.cd, bi.head1, bi.tail1, bi.name1));
 
             // 同じインスタンスで次の病名：前の修飾語と疑いを持ち越さない
             bi = kensaku.GetByomei(null, "胃炎", "");
-            Assert.Equal(("5359009", null, null, "胃炎", false), (bi.cd, bi.haed1, bi.tail1, bi.name1, bi.Doubt));
+            Assert.Equal(("5359009", null, null, "胃炎", false), (bi.cd, bi.head1, bi.tail1, bi.name1, bi.Doubt));
         }
     }
 }

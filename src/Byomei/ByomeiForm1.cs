@@ -35,7 +35,7 @@ namespace MedicalUse.Byomei
                 "病名：" + bi.name1,
                 "病名コード：" + bi.cd,
                 "ICD10：" + bi.icd,
-                "接頭語：" + string.Join(" ", bi.haed1, bi.haed2, bi.haed3).Trim(),
+                "接頭語：" + string.Join(" ", bi.head1, bi.head2, bi.head3).Trim(),
                 "接尾語：" + string.Join(" ", bi.tail1, bi.tail2, bi.tail3).Trim(),
                 "疑い：" + (bi.Doubt ? "あり" : "なし"),
             };

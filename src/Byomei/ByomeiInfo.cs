@@ -1,7 +1,7 @@
 namespace MedicalUse.Byomei
 {
     /// <summary>
-    /// GetByomei の結果。haed1..3 は接頭語、tail1..3 は接尾語のコード、末尾 n はその表記。
+    /// GetByomei の結果。head1..3 は接頭語、tail1..3 は接尾語のコード、末尾 n はその表記。
     /// </summary>
     public struct ByomeiInfo
     {
@@ -11,8 +11,8 @@ namespace MedicalUse.Byomei
         public string name;
         public string name1;
         public string name2;
-        public string haed1, haed2, haed3;
-        public string haed1n, haed2n, haed3n;
+        public string head1, head2, head3;
+        public string head1n, head2n, head3n;
         public string tail1, tail2, tail3;
         public string tail1n, tail2n, tail3n;
     }

@@ -45,14 +45,14 @@ namespace MedicalUse.Byomei
             {
                 // A pass that matches nothing returns the name unchanged, so later passes repeat
                 // the same scan.
-                strByomei1 = FindHaedTailIndex(sender, strByomei1, ds.Tables[0]);
+                strByomei1 = FindHeadTailIndex(sender, strByomei1, ds.Tables[0]);
                 if (strByomei1 == string.Empty)
                     return bi;
             }
 
             for (int i =0; i< 4; i++)
             {
-                strByomei1 = FindHaedTailIndex(sender, strByomei1, ds.Tables[0]);
+                strByomei1 = FindHeadTailIndex(sender, strByomei1, ds.Tables[0]);
                 if (strByomei1 == string.Empty)
                     return bi;
             }
@@ -61,7 +61,7 @@ namespace MedicalUse.Byomei
 
         /// <summary>
         /// The ByomeiKensaku setting picks the sort. 1 sorts by position first and 2 by management
-        /// number first. Any other value puts the longest kana first. FindHaedTailIndex takes the
+        /// number first. Any other value puts the longest kana first. FindHeadTailIndex takes the
         /// first row that matches, so this order decides which modifier is stripped.
         /// </summary>
         public string ByomeiOrderBy()
@@ -173,10 +173,10 @@ namespace MedicalUse.Byomei
         /// end of the name. Returns empty when the name is used up or the rest is a known disease.
         /// Otherwise returns the rest, or the name unchanged when nothing matched.
         /// </summary>
-        private string FindHaedTailIndex(object sender, string strByomei, DataTable table)
+        private string FindHeadTailIndex(object sender, string strByomei, DataTable table)
         {
             string searchByomei = strByomei;
-            string haedTail = strByomei;
+            string headTail = strByomei;
             string str = string.Empty;
             int ichi;
             int n;
@@ -192,8 +192,8 @@ namespace MedicalUse.Byomei
                 if (n + str.Length != searchByomei.Length && n != 0) continue;
 
                 Console.WriteLine("Keys : {0} {1} {2} ", ichi, str, searchByomei);
-                haedTail = searchByomei.Remove(n, str.Length);
-                if (searchByomei == haedTail) continue;
+                headTail = searchByomei.Remove(n, str.Length);
+                if (searchByomei == headTail) continue;
 
                 // Position class 1 marks the diagnosis as doubtful.
                 if (ichi == 1) bi.Doubt = true;
@@ -217,15 +217,15 @@ namespace MedicalUse.Byomei
                     });
                 }
 
-                if (haedTail == string.Empty) return string.Empty;
+                if (headTail == string.Empty) return string.Empty;
 
                 // FindIndex has already filled bi, so the empty string tells the caller to stop.
-                if (FindIndex(sender, haedTail)) return string.Empty;
-                searchByomei = haedTail;
+                if (FindIndex(sender, headTail)) return string.Empty;
+                searchByomei = headTail;
                 break;
             }
 
-            return haedTail;
+            return headTail;
         }
 
         /// <summary>
@@ -343,27 +343,27 @@ namespace MedicalUse.Byomei
 
             foreach (ByomeiItem item in Align2)
             {
-                if (string.IsNullOrEmpty(bi.haed1))
+                if (string.IsNullOrEmpty(bi.head1))
                 {
-                    bi.haed1 = item.code;
-                    bi.haed1n = item.name;
+                    bi.head1 = item.code;
+                    bi.head1n = item.name;
                 }
-                else if (string.IsNullOrEmpty(bi.haed2))
+                else if (string.IsNullOrEmpty(bi.head2))
                 {
-                    bi.haed2 = item.code;
-                    bi.haed2n = item.name;
+                    bi.head2 = item.code;
+                    bi.head2n = item.name;
                 }
-                else if (string.IsNullOrEmpty(bi.haed3))
+                else if (string.IsNullOrEmpty(bi.head3))
                 {
-                    bi.haed3 = item.code;
-                    bi.haed3n = item.name;
+                    bi.head3 = item.code;
+                    bi.head3n = item.name;
                 }
             }
 
-            // The order is heads 1 to 3, then the base, then tails 3 to 1, so haed1 starts the
+            // The order is heads 1 to 3, then the base, then tails 3 to 1, so head1 starts the
             // name and tail1 ends it. Example: tails at positions 2 and 5 give base + pos5 + pos2.
-            bi.name1 = bi.haed1n + bi.haed2n + bi.haed3n + bi.name + bi.tail3n + bi.tail2n + bi.tail1n;
-            bi.name2 = bi.haed1n + bi.haed2n + bi.haed3n + bi.name + bi.tail3n + bi.tail2n + bi.tail1n;
+            bi.name1 = bi.head1n + bi.head2n + bi.head3n + bi.name + bi.tail3n + bi.tail2n + bi.tail1n;
+            bi.name2 = bi.head1n + bi.head2n + bi.head3n + bi.name + bi.tail3n + bi.tail2n + bi.tail1n;
 
             return true;
         }
