@@ -19,11 +19,11 @@ namespace MedicalUse.Byomei
         /// <summary>
         /// Modifiers with position below 10. FindIndex places them in the tail slots.
         /// </summary>
-        List<ByomeiItem> list1 = new List<ByomeiItem>();
+        List<ByomeiItem> tailItems = new List<ByomeiItem>();
         /// <summary>
         /// Modifiers with position 10 or above. FindIndex places them in the head slots.
         /// </summary>
-        List<ByomeiItem> list2 = new List<ByomeiItem>();
+        List<ByomeiItem> headItems = new List<ByomeiItem>();
 
         /// <summary>
         /// Tries the whole name first. Otherwise each pass strips one prefix or suffix modifier and
@@ -33,8 +33,8 @@ namespace MedicalUse.Byomei
         public ByomeiInfo GetByomei(object sender, string strByomei1, string strByomei2)
         {
             bi = new ByomeiInfo();
-            list1.Clear();
-            list2.Clear();
+            tailItems.Clear();
+            headItems.Clear();
             if (FindIndex(sender, strByomei1)) return bi;
 
             // bAll puts heads and tails together in table 0, in the order ByomeiOrderBy sets.
@@ -66,7 +66,7 @@ namespace MedicalUse.Byomei
         /// </summary>
         public string ByomeiOrderBy()
         {
-            int byomeiKensaku = (int)Tool.atoi(Tool.GetAppSettings("ByomeiKensaku", "0", false));
+            int byomeiKensaku = Tool.atoi(Tool.GetAppSettings("ByomeiKensaku", "0", false));
             // Adding 0 sorts the text position as a number, so 10 follows 9 rather than 1.
             string orderBy = " order by length( m.修飾語表記カナ ) desc, m.修飾語管理番号, ( m.接続位置区分 + 0 ),  i.対応用語コード ";
             switch (byomeiKensaku)
@@ -85,7 +85,6 @@ namespace MedicalUse.Byomei
         public DataSet GetMdfyData(object sender, bool bAll = false)
         {
             Form f = sender as Form;
-            int byomeiKensaku = (int)Tool.atoi(Tool.GetAppSettings("ByomeiKensaku", "0", false));
 
             using (websqlcmd cmd = dbsvex.SetDataServer(sender, "byomei", ""))
             {
@@ -184,7 +183,7 @@ namespace MedicalUse.Byomei
             foreach (DataRow dr in table.Rows)
             {
                 str = dr["索引用語"].ToString();
-                ichi = (int)Tool.atoi(dr["接続位置区分"].ToString());
+                ichi = Tool.atoi(dr["接続位置区分"].ToString());
 
                 n = searchByomei.StartsWith(str) ? 0 : searchByomei.LastIndexOf(str);
                 if (n < 0) continue;
@@ -198,9 +197,9 @@ namespace MedicalUse.Byomei
                 // Position class 1 marks the diagnosis as doubtful.
                 if (ichi == 1) bi.Doubt = true;
 
-                if ((int)Tool.atoi(dr["接続位置区分"].ToString()) < 10)
+                if (ichi < 10)
                 {
-                    list1.Add(new ByomeiItem()
+                    tailItems.Add(new ByomeiItem()
                     {
                         ichi = ichi,
                         code = dr["レセ電算修飾語コード"].ToString(),
@@ -209,7 +208,7 @@ namespace MedicalUse.Byomei
                 }
                 else
                 {
-                    list2.Add(new ByomeiItem()
+                    headItems.Add(new ByomeiItem()
                     {
                         ichi = ichi,
                         code = dr["レセ電算修飾語コード"].ToString(),
@@ -318,11 +317,11 @@ namespace MedicalUse.Byomei
             bi.icd = dr["ＩＣＤ１０‐２０１３"].ToString();
             bi.name = dr["病名表記"].ToString();
 
-            var Align1 = list1.OrderBy(a => a.ichi);
+            var tailOrder = tailItems.OrderBy(a => a.ichi);
             // Heads take the highest position first, and tails take the lowest first.
-            var Align2 = list2.OrderBy(a => 0 - a.ichi);
+            var headOrder = headItems.OrderBy(a => 0 - a.ichi);
 
-            foreach (ByomeiItem item in Align1)
+            foreach (ByomeiItem item in tailOrder)
             {
                 if (string.IsNullOrEmpty(bi.tail1))
                 {
@@ -341,7 +340,7 @@ namespace MedicalUse.Byomei
                 }
             }
 
-            foreach (ByomeiItem item in Align2)
+            foreach (ByomeiItem item in headOrder)
             {
                 if (string.IsNullOrEmpty(bi.head1))
                 {
