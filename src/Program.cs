@@ -40,9 +40,9 @@ namespace MedicalUse
             // Index 0 of GetCommandLineArgs is the executable path, so the first user argument is
             // index 1. The match is case-insensitive and by substring, so any argument containing
             // DBBROWSER opens the browser and skips login.
-            if (strCmdLineArgs.Length > 1 && strCmdLineArgs[1].ToString().ToUpper().Contains(strDBBROWSER.ToUpper()))
+            if (strCmdLineArgs.Length > 1 && strCmdLineArgs[1].ToUpper().Contains(strDBBROWSER.ToUpper()))
             {
-                Sta.g_ACTION = strCmdLineArgs[1].ToString();
+                Sta.g_ACTION = strCmdLineArgs[1];
                 Application.Run(new DBBrowser.UForm.MDIParent1());
                 return;
             }
