@@ -18,7 +18,7 @@ namespace MedicalUse.UForm
 
 		private string HituyoudoDB = string.Empty;
 
-		private string[] IniApp = new string[13]
+		private string[] IniApp = new string[]
 		{
 			"A72",
 			"A81",
@@ -58,7 +58,6 @@ namespace MedicalUse.UForm
 		public FormHituyoudo()
 		{
 			InitializeComponent();
-			_ = DesignMode;
 		}
 
 		private void FormHituyoudo_Load(object sender, EventArgs e)
@@ -466,7 +465,7 @@ namespace MedicalUse.UForm
 						// Empty values are left out of the column list, so those columns take the
 						// table default. Values are trimmed at the end and single quotes are
 						// doubled.
-						if (!(obj[j] == string.Empty))
+						if (obj[j] != string.Empty)
 						{
 							sqlIns = sqlIns + text + " [" + array[j].TrimEnd() + "]";
 							sqlValues = sqlValues + text + " '" + obj[j].TrimEnd().Replace("'", "''") + "'";
@@ -483,7 +482,7 @@ namespace MedicalUse.UForm
 				sqlValues = " VALUES ( ";
 				for (j = 0; j < obj.Length; j++)
 				{
-					if (!(obj[j] == string.Empty))
+					if (obj[j] != string.Empty)
 					{
 						sqlIns = sqlIns + text + "  \"" + array[j].TrimEnd() + "\" ";
 						sqlValues = sqlValues + text + " '" + obj[j].TrimEnd().Replace("'", "''") + "'";
@@ -528,8 +527,7 @@ namespace MedicalUse.UForm
 					{
 						return false;
 					}
-					string query = CreateSQL;
-					wSrv.ExecuteNonQuery1(query);
+					wSrv.ExecuteNonQuery1(CreateSQL);
 					if (dbsvex.IsServiceError(wSrv))
 					{
 						errinfo.MsgShow(this, wSrv);
