@@ -184,8 +184,8 @@ namespace MedicalUse.UForm
 			// The last four characters of the table name pick the layout; for example, "EFN_2203"
 			// gives 2203 and takes the 2020 path, while 2204 and above take the 2022 path. Names
 			// shorter than four characters throw here.
-			int num = Tool.atoi(SubstringRight(strTable0, 4));
-			if (num < 2204)
+			int yymm = Tool.atoi(SubstringRight(strTable0, 4));
+			if (yymm < 2204)
 			{
 				DataExpansion2020(bCreat, strTable0, strTable1, strSQL);
 			}
@@ -199,8 +199,8 @@ namespace MedicalUse.UForm
 		{
 			string strTableName = strTable0.Replace("EFN_", "EFT_");
 			strSQL = strSQL.Replace("EFN_", "EFT_");
-			string arg = "yyyyMMdd";
-			int num = 0;
+			string dateFormat = "yyyyMMdd";
+			int days = 0;
 			using (websqlcmd websqlcmd = dbsvex.SetDataServer(this, HituyoudoDB))
 			using (new CCursor(this))
 			{
@@ -241,10 +241,10 @@ namespace MedicalUse.UForm
 				{
 					// The query keeps only EXPANDDAYS > 1, so every code expands to at least two
 					// days.
-					int num2 = Tool.atoi(row["EXPANDDAYS"].ToString());
-					string text2 = row["KIKINCD"].ToString();
+					int expandDays = Tool.atoi(row["EXPANDDAYS"].ToString());
+					string kikinCd = row["KIKINCD"].ToString();
 					text = " select * from " + websqlcmd.TableNameModify(strTable1);
-					text = text + " where レセプト電算コード in " + string.Format("('{0}')", text2.Replace("'", "''"));
+					text = text + " where レセプト電算コード in " + string.Format("('{0}')", kikinCd.Replace("'", "''"));
 					DataSet dataSet2 = websqlcmd.fill1(text);
 					if (dbsvex.IsServiceError(websqlcmd))
 					{
@@ -264,30 +264,30 @@ namespace MedicalUse.UForm
 					arrayList.Add(array.Clone());
 					foreach (DataRow row2 in dataSet2.Tables[0].Rows)
 					{
-						num = num2;
+						days = expandDays;
 						for (int j = 0; j < array.Length; j++)
 						{
 							array[j] = row2[j].ToString();
 						}
 						// Column 23 must hold a yyyyMMdd date. ParseExact throws on anything else,
 						// and nothing here catches it.
-						DateTime dateTime = DateTime.ParseExact(array[23], arg, null);
+						DateTime dateTime = DateTime.ParseExact(array[23], dateFormat, null);
 						if (row2["退院年月日"].ToString() == "00000000")
 						{
-							dateTime.AddDays(num);
+							dateTime.AddDays(days);
 						}
 						else
 						{
-							DateTime.ParseExact(row2["退院年月日"].ToString(), arg, null);
+							DateTime.ParseExact(row2["退院年月日"].ToString(), dateFormat, null);
 						}
-						// With an empty code the loop starts at day +1 and adds num-1 rows;
-						// otherwise it starts at day +0. For example, num=3 gives dates +1,+2 in
-						// the first case and +0,+1,+2 in the second. If num is at most the offset,
+						// With an empty code the loop starts at day +1 and adds days-1 rows;
+						// otherwise it starts at day +0. For example, days=3 gives dates +1,+2 in
+						// the first case and +0,+1,+2 in the second. If days is at most the offset,
 						// only the header remains and no row is written.
-						int num3 = (string.IsNullOrEmpty(text2) ? 1 : 0);
-						for (int k = 0; k < num - num3; k++)
+						int offset = (string.IsNullOrEmpty(kikinCd) ? 1 : 0);
+						for (int k = 0; k < days - offset; k++)
 						{
-							array[23] = dateTime.AddDays(k + num3).ToString(arg);
+							array[23] = dateTime.AddDays(k + offset).ToString(dateFormat);
 							arrayList.Add(array.Clone());
 						}
 						if (!InsertData1(websqlcmd, strTableName, arrayList))
@@ -303,8 +303,8 @@ namespace MedicalUse.UForm
 		{
 			string strTableName = strTable0.Replace("EFN_", "EFT_");
 			strSQL = strSQL.Replace("EFN_", "EFT_");
-			string arg = "yyyyMMdd";
-			int num = 0;
+			string dateFormat = "yyyyMMdd";
+			int days = 0;
 			using (websqlcmd websqlcmd = dbsvex.SetDataServer(this, HituyoudoDB))
 			using (new CCursor(this))
 			{
@@ -333,17 +333,17 @@ namespace MedicalUse.UForm
 				string text = string.Empty;
 				for (int i = 0; i < IniApp.Length; i++)
 				{
-					int iniInt = iniFile.GetIniInt(IniApp[i], "tenkai");
-					int iniInt2 = iniFile.GetIniInt(IniApp[i], "days");
-					string iniString = iniFile.GetIniString(IniApp[i], "kcode");
+					int tenkai = iniFile.GetIniInt(IniApp[i], "tenkai");
+					int iniDays = iniFile.GetIniInt(IniApp[i], "days");
+					string kcode = iniFile.GetIniString(IniApp[i], "kcode");
 					// A tenkai value of 0 disables this section entirely.
-					if (iniInt == 0)
+					if (tenkai == 0)
 					{
 						continue;
 					}
 					if (websqlcmd.DBType == DBparam.DBT.ORACLE)
 					{
-						if (string.IsNullOrEmpty(iniString))
+						if (string.IsNullOrEmpty(kcode))
 						{
 							text = " select * from \"" + strTable1 + "\" ";
 							text = text + " where レセプト電算コード in ( select KCODE  from \"V_MASTER\" WHERE KBN = '" + IniApp[i] + "' group by KCODE ) ";
@@ -352,7 +352,7 @@ namespace MedicalUse.UForm
 						{
 							text = " select a.* from \"" + strTable1 + "\" a ";
 							text += " left join \"WARD\" w on w.病棟コード = a.病棟コード ";
-							text = text + " where a.レセプト電算コード in ( " + iniString + " ) ";
+							text = text + " where a.レセプト電算コード in ( " + kcode + " ) ";
 							// Only rows whose admission date equals the date performed, on wards
 							// of type 1 or 4, are expanded.
 							text += " and   a.入院年月日 = a.実施年月日 ";
@@ -361,7 +361,7 @@ namespace MedicalUse.UForm
 					}
 					else if (websqlcmd.DBType == DBparam.DBT.SQLITE)
 					{
-						if (string.IsNullOrEmpty(iniString))
+						if (string.IsNullOrEmpty(kcode))
 						{
 							text = " select * from [" + strTable1 + "] ";
 							text = text + " where レセプト電算コード in ( select KCODE  from [V_MASTER] WHERE KBN = '" + IniApp[i] + "' group by KCODE ) ";
@@ -370,7 +370,7 @@ namespace MedicalUse.UForm
 						{
 							text = " select a.* from [" + strTable1 + "] a ";
 							text += " left join [WARD] w on w.病棟コード = a.病棟コード ";
-							text = text + " where a.レセプト電算コード in ( " + iniString + ") ";
+							text = text + " where a.レセプト電算コード in ( " + kcode + ") ";
 							text += " and   a.入院年月日 = a.実施年月日 ";
 							text += " and   w.タイプ in ( 1 , 4 ) ";
 						}
@@ -395,35 +395,35 @@ namespace MedicalUse.UForm
 					arrayList.Add(array.Clone());
 					foreach (DataRow row in dataSet.Tables[0].Rows)
 					{
-						num = iniInt2;
+						days = iniDays;
 						// With no fixed day count, each row's 行為回数 decides the days. When tenkai
 						// is 1, rows whose master code contains a non-digit are skipped. An empty
 						// code passes this test, because All is true on an empty string.
-						if (iniInt2 < 1)
+						if (iniDays < 1)
 						{
-							if (iniInt == 1 && !row["病院点数マスタコード"].ToString().All(char.IsDigit))
+							if (tenkai == 1 && !row["病院点数マスタコード"].ToString().All(char.IsDigit))
 							{
 								continue;
 							}
-							num = Tool.atoi(row["行為回数"].ToString());
+							days = Tool.atoi(row["行為回数"].ToString());
 						}
 						for (int k = 0; k < array.Length; k++)
 						{
 							array[k] = row[k].ToString();
 						}
-						DateTime dateTime = DateTime.ParseExact(array[23], arg, null);
+						DateTime dateTime = DateTime.ParseExact(array[23], dateFormat, null);
 						if (row["退院年月日"].ToString() == "00000000")
 						{
-							dateTime.AddDays(num);
+							dateTime.AddDays(days);
 						}
 						else
 						{
-							DateTime.ParseExact(row["退院年月日"].ToString(), arg, null);
+							DateTime.ParseExact(row["退院年月日"].ToString(), dateFormat, null);
 						}
-						int num2 = (string.IsNullOrEmpty(iniString) ? 1 : 0);
-						for (int l = 0; l < num - num2; l++)
+						int offset = (string.IsNullOrEmpty(kcode) ? 1 : 0);
+						for (int l = 0; l < days - offset; l++)
 						{
-							array[23] = dateTime.AddDays(l + num2).ToString(arg);
+							array[23] = dateTime.AddDays(l + offset).ToString(dateFormat);
 							arrayList.Add(array.Clone());
 						}
 						if (!InsertData1(websqlcmd, strTableName, arrayList))
@@ -445,54 +445,54 @@ namespace MedicalUse.UForm
 			string[] array = (string[])arrCsvData[0];
 			string sqlIns = string.Empty;
 			string sqlValues = string.Empty;
-			int num = 1;
+			int next = 1;
 			for (int i = 0; i < sqlcnt; i++)
 			{
-				if (num >= arrCsvData.Count)
+				if (next >= arrCsvData.Count)
 				{
 					sql[i] = string.Empty;
 					continue;
 				}
-				string[] obj = (string[])arrCsvData[num];
+				string[] values = (string[])arrCsvData[next];
 				text = string.Empty;
 				int j;
 				if (wSrv.DBType == DBparam.DBT.SQLITE)
 				{
 					sqlIns = " INSERT INTO [" + strTempName + "] ( ";
 					sqlValues = " VALUES ( ";
-					for (j = 0; j < obj.Length; j++)
+					for (j = 0; j < values.Length; j++)
 					{
 						// Empty values are left out of the column list, so those columns take the
 						// table default. Values are trimmed at the end and single quotes are
 						// doubled.
-						if (obj[j] != string.Empty)
+						if (values[j] != string.Empty)
 						{
 							sqlIns = sqlIns + text + " [" + array[j].TrimEnd() + "]";
-							sqlValues = sqlValues + text + " '" + obj[j].TrimEnd().Replace("'", "''") + "'";
+							sqlValues = sqlValues + text + " '" + values[j].TrimEnd().Replace("'", "''") + "'";
 							text = ", ";
 						}
 					}
 					sqlIns += " ) ";
 					sqlValues += " ) ";
 					sql[i] = sqlIns + sqlValues;
-					num++;
+					next++;
 					continue;
 				}
 				sqlIns = " INSERT INTO  \"" + strTempName + "\"  ( ";
 				sqlValues = " VALUES ( ";
-				for (j = 0; j < obj.Length; j++)
+				for (j = 0; j < values.Length; j++)
 				{
-					if (obj[j] != string.Empty)
+					if (values[j] != string.Empty)
 					{
 						sqlIns = sqlIns + text + "  \"" + array[j].TrimEnd() + "\" ";
-						sqlValues = sqlValues + text + " '" + obj[j].TrimEnd().Replace("'", "''") + "'";
+						sqlValues = sqlValues + text + " '" + values[j].TrimEnd().Replace("'", "''") + "'";
 						text = ", ";
 					}
 				}
 				sqlIns += " ) ";
 				sqlValues += " ) ";
 				sql[i] = sqlIns + sqlValues;
-				num++;
+				next++;
 			}
 			wSrv.ExecuteNonQuery(sql);
 			if (dbsvex.IsServiceError(wSrv))
@@ -514,12 +514,12 @@ namespace MedicalUse.UForm
 				{
 					// A purge result of 1 counts as success without running CREATE, and 0 counts
 					// as failure. Any other result goes on to create the table.
-					int num = tableOperation.PurgeTable(this, wSrv, strTempName);
-					if (num == 1)
+					int purge = tableOperation.PurgeTable(this, wSrv, strTempName);
+					if (purge == 1)
 					{
 						return true;
 					}
-					if (num == 0)
+					if (purge == 0)
 					{
 						return false;
 					}
